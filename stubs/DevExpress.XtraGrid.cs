@@ -249,6 +249,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     }
                     column.Column = check ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
                     column.Column.Tag = column;
+                    column.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
                     this.grid.Columns.Add(column.Column);
                 }
                 column.Column.ValueType = property?.PropertyType;

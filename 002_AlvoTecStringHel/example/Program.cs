@@ -14,7 +14,7 @@ namespace AlvoTec.StringHel.Example
         {
             if (args.Length != 2)
             {
-                Console.Error.WriteLine("usage: mono Example.exe LEFT RIGHT < text");
+                Console.Error.WriteLine("usage: mono AlvoTec.StringHel.Example.exe LEFT RIGHT < text");
                 return 1;
             }
             string left = args[0];
