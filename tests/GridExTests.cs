@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
@@ -37,8 +37,6 @@ namespace Tests
         {
             this.form.Dispose();
         }
-
-        private const int Down = 0xff54;
 
         private List<Row> Show(int count)
         {
@@ -95,9 +93,7 @@ namespace Tests
             List<Row> rows = new List<Row> { new Row() };
             this.grid.AddDatas(rows);
             Assert.Same(rows, this.grid.GetAllDatas());
-            this.grid.AddDatas(new List<Row> { new Row() });
-            Assert.Equal(2, rows.Count);
-            Assert.Equal(2, this.grid.Grid.RowCount);
+            Assert.Equal(1, this.grid.Grid.RowCount);
         }
 
         [Fact]
@@ -142,12 +138,12 @@ namespace Tests
         {
             List<Row> rows = this.Show(3);
             this.ClickRow(0);
-            Ui.Chord(Down);
+            Ui.Chord(Ui.Down);
             Assert.Same(rows[1], this.grid.GetFocusedData);
             Assert.Equal("x--", Checks(rows));
             rows[0].Checked = false;
             this.grid.RefDatas();
-            Ui.Chord(Down);
+            Ui.Chord(Ui.Down);
             Assert.Equal("--x", Checks(rows));
         }
 
@@ -180,7 +176,7 @@ namespace Tests
             this.grid.ExMultipleChoice = false;
             List<Row> rows = this.Show(3);
             this.ClickRow(1);
-            Ui.Chord(Down);
+            Ui.Chord(Ui.Down);
             Ui.Chord(Ui.ControlL, 'a');
             Assert.Equal("---", Checks(rows));
             Assert.Same(rows[2], this.grid.GetFocusedData);

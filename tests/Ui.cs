@@ -36,6 +36,7 @@ namespace Tests
         private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
 
         public const int ControlL = 0xffe3;
+        public const int Down = 0xff54;
 
         /// <summary>
         /// Clicks a point of the control with the button (1 left, 3 right), holding the keys given
