@@ -324,77 +324,74 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class ColumnOptions
+    /// <summary>
+    /// Settings of one column; a change puts the column's settings on the grid again.
+    /// </summary>
+    public abstract class ColumnSettings
     {
         private readonly GridColumn column;
+
+        internal ColumnSettings(GridColumn column)
+        {
+            this.column = column;
+        }
+
+        protected void Set<TValue>(ref TValue field, TValue value)
+        {
+            field = value;
+            this.column.Changed();
+        }
+    }
+
+    public class ColumnOptions : ColumnSettings
+    {
         private bool allowEdit = true;
         private bool allowFocus = true;
 
-        internal ColumnOptions(GridColumn column)
+        internal ColumnOptions(GridColumn column) : base(column)
         {
-            this.column = column;
         }
 
         public bool AllowEdit
         {
             get { return this.allowEdit; }
-            set
-            {
-                this.allowEdit = value;
-                this.column.Changed();
-            }
+            set { this.Set(ref this.allowEdit, value); }
         }
 
         public bool AllowFocus
         {
             get { return this.allowFocus; }
-            set
-            {
-                this.allowFocus = value;
-                this.column.Changed();
-            }
+            set { this.Set(ref this.allowFocus, value); }
         }
     }
 
-    public class TextOptions
+    public class TextOptions : ColumnSettings
     {
-        private readonly GridColumn column;
         private HorzAlignment hAlignment;
 
-        internal TextOptions(GridColumn column)
+        internal TextOptions(GridColumn column) : base(column)
         {
-            this.column = column;
         }
 
         public HorzAlignment HAlignment
         {
             get { return this.hAlignment; }
-            set
-            {
-                this.hAlignment = value;
-                this.column.Changed();
-            }
+            set { this.Set(ref this.hAlignment, value); }
         }
     }
 
-    public class AppearanceOptions
+    public class AppearanceOptions : ColumnSettings
     {
-        private readonly GridColumn column;
         private bool useTextOptions;
 
-        internal AppearanceOptions(GridColumn column)
+        internal AppearanceOptions(GridColumn column) : base(column)
         {
-            this.column = column;
         }
 
         public bool UseTextOptions
         {
             get { return this.useTextOptions; }
-            set
-            {
-                this.useTextOptions = value;
-                this.column.Changed();
-            }
+            set { this.Set(ref this.useTextOptions, value); }
         }
     }
 
