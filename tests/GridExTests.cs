@@ -90,6 +90,20 @@ namespace Tests
         public void AddDatasWithoutSourceBindsTheGivenList()
         {
             this.form.Show();
+            Ui.Pump();
+            Task task = Task.Run(() =>
+            {
+                this.grid.AddData(new Row());
+                this.grid.AddData(new Row());
+            });
+            Thread.Sleep(300);
+            while (!task.IsCompleted)
+            {
+                Application.DoEvents();
+            }
+            Ui.Pump();
+            Assert.Equal(2, this.grid.Grid.RowCount);
+            this.grid.SetDatas(null);
             List<Row> rows = new List<Row> { new Row() };
             this.grid.AddDatas(rows);
             Assert.Same(rows, this.grid.GetAllDatas());

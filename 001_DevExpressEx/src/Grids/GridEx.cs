@@ -118,6 +118,13 @@ namespace DevExpressEx.Grids
         /// <param name="datas"></param>
         public void AddDatas(List<T> datas)
         {
+            // From another thread the whole add runs on the UI thread, so a source that an earlier
+            // add queued is already set when the next add looks for it.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => this.AddDatas(datas)));
+                return;
+            }
             // With no data source yet, the list passed in becomes the source itself, so later adds
             // go into the caller's list.
             if (this.Grid.DataSource == null)
@@ -365,9 +372,14 @@ namespace DevExpressEx.Grids
         /// </summary>
         public void SetNewAddRowChecked()
         {
-            // This moves focus only; the focus-change handler then checks the row if nothing else
-            // is checked. With 5 rows, focus goes to handle 4.
+            // Focus goes to the last row (with 5 rows, handle 4), and that row is checked.
             this.View.FocusedRowHandle = RowCount - 1;
+            T data = this.GetFocusedData;
+            if (data != null)
+            {
+                data.Checked = true;
+                this.RefDatas();
+            }
         }
 
         /// <summary>
@@ -416,7 +428,8 @@ namespace DevExpressEx.Grids
         /// <param name="isEdit">表格是否允许编辑</param>
         public void SetColumnsVis(Dictionary<string, string> values, bool isSetColumnHorzAlignment = true, bool isEdit = false, bool isShowChecked = true)
         {
-            // Hides every column first, so only the keys in values end up shown.
+            // Hides every column first, so only the keys in values end up shown, with the Checked
+            // column first unless isShowChecked is false.
             for (int i = 0; i < this.View.Columns.Count; i++)
             {
                 this.View.Columns[i].Visible = false;
@@ -433,7 +446,7 @@ namespace DevExpressEx.Grids
                 // they take effect after this method returns, in the order they were queued.
                 this.BeginInvoke(new MethodInvoker(() =>
                 {
-                    this.View.Columns["Checked"].VisibleIndex = 0;
+                    this.View.Columns["Checked"].VisibleIndex = isShowChecked ? 0 : -1;
                     this.View.Columns["Checked"].Width = 20;
                     this.View.Columns["Checked"].Caption = "...";
                 }));
@@ -464,8 +477,8 @@ namespace DevExpressEx.Grids
                     }
                     else
                     {
-                        // Hiding is queued as well, so it runs after the queued step that gives
-                        // the Checked column index 0.
+                        // Hiding is queued as well, so it runs after the queued step that places
+                        // the Checked column.
                         if (isShowChecked == false)
                         {
                             this.BeginInvoke(new MethodInvoker(() =>
