@@ -44,21 +44,21 @@ namespace AlvoTec.StringHel
             while (index != -1)
             {
                 int leftStartIndex = index + leftStr.Length; //左边匹配串结束索引
-                int rightCStartIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
+                int rightIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
 
                 // A left marker with no right marker after it ends the scan; earlier matches are
                 // still returned.
-                if (rightCStartIndex == -1)
+                if (rightIndex == -1)
                 {
                     break;
                 }
 
-                items.Add(str.Substring(leftStartIndex, rightCStartIndex - leftStartIndex));
+                items.Add(str.Substring(leftStartIndex, rightIndex - leftStartIndex));
 
                 // The next left marker is searched from the start of the right marker, so a right
                 // marker that also begins a left marker is reused; e.g. "[a][b]" with "[" and "]"
                 // gives "a", then "b".
-                index = str.IndexOf(leftStr, rightCStartIndex, comparison);
+                index = str.IndexOf(leftStr, rightIndex, comparison);
             }
 
             return items;
@@ -224,14 +224,14 @@ namespace AlvoTec.StringHel
             }
 
             int leftStartIndex = index + leftStr.Length; //左边匹配串结束索引
-            int rightCStartIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
+            int rightIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
 
-            if (rightCStartIndex == -1)
+            if (rightIndex == -1)
             {
                 return "";
             }
 
-            return str.Substring(leftStartIndex, rightCStartIndex - leftStartIndex);
+            return str.Substring(leftStartIndex, rightIndex - leftStartIndex);
         }
 
         /// <summary>
@@ -261,9 +261,9 @@ namespace AlvoTec.StringHel
             }
 
             int leftStartIndex = index + leftStr.Length; //左边匹配串结束索引
-            int rightCStartIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
+            int rightIndex = str.IndexOf(rightStr, leftStartIndex, comparison); //右边串的开始位置
 
-            if (rightCStartIndex == -1)
+            if (rightIndex == -1)
             {
                 return "";
             }
@@ -273,7 +273,7 @@ namespace AlvoTec.StringHel
             // marker is copied along with the rest.
             sb.Append(str.Substring(0, leftStartIndex));
             sb.Append(newStr);
-            sb.Append(str.Substring(rightCStartIndex, str.Length - rightCStartIndex));
+            sb.Append(str.Substring(rightIndex, str.Length - rightIndex));
 
             return sb.ToString();
         }

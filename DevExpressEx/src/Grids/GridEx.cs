@@ -296,7 +296,7 @@ namespace DevExpressEx.Grids
             {
                 return;
             }
-            if (this.gridView1.GetFocusedRow() is T focuseData)
+            if (this.gridView1.GetFocusedRow() is T focusedData)
             {
                 List<T> datas = (List<T>)this.gridView1.DataSource;
 
@@ -304,7 +304,7 @@ namespace DevExpressEx.Grids
                 // leaves just the clicked row checked.
                 if ((Control.ModifierKeys & Keys.Control) == Keys.Control)//如果是按住ctrl选定
                 {
-                    focuseData.Checked = !focuseData.Checked;
+                    focusedData.Checked = !focusedData.Checked;
                 }
                 else//常规选定
                 {
@@ -315,14 +315,14 @@ namespace DevExpressEx.Grids
                             item.Checked = false;
                         }
                     }
-                    focuseData.Checked = true;
+                    focusedData.Checked = true;
                 }
 
                 // A Ctrl-click that unchecks the last checked row checks it again, so the check
                 // set never becomes empty.
                 if (datas.FindAll(a => a.Checked == true).Count == 0)//一个都没选中，默认选中
                 {
-                    focuseData.Checked = true;
+                    focusedData.Checked = true;
                 }
                 this.gridView1.RefreshData();
             }
