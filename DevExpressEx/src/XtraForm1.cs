@@ -43,11 +43,11 @@ namespace DevExpressEx
             svgImageBox1.TabIndex = 0;
             svgImageBox1.Text = "svgImageBox1";
 
-            base.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
-            base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            base.ClientSize = new System.Drawing.Size(298, 268);
-            base.Controls.Add(svgImageBox1);
-            base.Name = "XtraForm1";
+            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(298, 268);
+            this.Controls.Add(svgImageBox1);
+            this.Name = "XtraForm1";
             this.Text = "XtraForm1";
 
             ((System.ComponentModel.ISupportInitialize)svgImageBox1).EndInit();

@@ -59,8 +59,7 @@ namespace DevExpressEx.Grids
             {
                 if (PoupMenuEx != null)
                 {
-                    Point ptCurrent = new Point(Cursor.Position.X, Cursor.Position.Y);
-                    PoupMenuEx.ShowPopup(ptCurrent);
+                    PoupMenuEx.ShowPopup(Cursor.Position);
                 }
             }
         }
